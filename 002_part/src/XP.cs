@@ -127,14 +127,13 @@ public class XP : MonoBehaviour {
 
     void pickup(PickupParams pickupParam) {
         if (pickupParam.pickupType == PickupType.Cash) {
-            // playerCash starts from the saved total, but only this stage's earnings are written
-            // back.
+            // playerCash starts from the saved total, and the running total is written back.
             playerCash += pickupParam.amount;
             cashEarned += pickupParam.amount;
 
             print("player cash: " + playerCash + " : " + cashEarned);
 
-            PlayerPrefs.SetInt("cash", cashEarned);
+            PlayerPrefs.SetInt("cash", playerCash);
         }
     }
 

@@ -129,6 +129,7 @@ public class ZombieLean : MonoBehaviour
         {
             if(_characterState == CharacterState.IdleEating)
             {
+                updateAnimationsSounds();
                 return;
             }
             lookForPlayer();
@@ -136,6 +137,7 @@ public class ZombieLean : MonoBehaviour
             {
                 _characterState = CharacterState.FallDown;
             }
+            updateAnimationsSounds();
             return;
         }
 
@@ -179,12 +181,14 @@ public class ZombieLean : MonoBehaviour
             _characterState = CharacterState.Die;
         }
 
-
-        // Clears the shared firing flag every frame, so only shots from this frame can be heard.
-        // With many zombies, the first one to update clears it for the rest.
-        vp_FPWeaponHandler.isFiring = false;
-
         updateAnimationsSounds();
+    }
+
+    void LateUpdate()
+    {
+        // Clears the shared firing flag once every zombie has updated, so only shots from this
+        // frame can be heard.
+        vp_FPWeaponHandler.isFiring = false;
     }
 
     private void zombieWandering()
@@ -529,9 +533,8 @@ public class ZombieLean : MonoBehaviour
     
     void moveTowardsPlayer()
     {
-        // Moves only when facing close to the player. The yaw difference is not wrapped, so a
-        // negative difference also passes.
-        if (transform.rotation.eulerAngles.y - targetRotation.eulerAngles.y < 5.0f)
+        // Moves only when facing within 5 degrees of the player, either way round.
+        if (Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.y, targetRotation.eulerAngles.y)) < 5.0f)
         {
             if(nearByBulletHit)
             {
