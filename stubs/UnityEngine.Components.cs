@@ -54,11 +54,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        public void Play() { }
 
-        public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
+        public void Stop() { }
     }
 
     public struct Bounds
@@ -91,10 +89,7 @@ namespace UnityEngine
         }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point;
-    }
+    public struct RaycastHit { }
 
     public static class Physics
     {
@@ -104,9 +99,7 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             Vector3 d = direction.normalized;
             float distance = -origin.y / d.y;
-            if (!(distance >= 0 && distance <= maxDistance)) return false;
-            hitInfo.point = origin + d * distance;
-            return true;
+            return distance >= 0 && distance <= maxDistance;
         }
     }
 
