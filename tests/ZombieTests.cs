@@ -51,14 +51,17 @@ public class ZombieTests : SceneTest {
     public void AlertedZombiesChaseThePlayer(string alert) {
         Stage.player(Vector3.zero);
         ZombieLean[] zombies = { unaware("ahead", new Vector3(0, 0, -4)), unaware("behind", new Vector3(0, 0, 4)) };
+        // Beyond sight, an alerted zombie goes back to wandering away.
+        ZombieLean outOfSight = unaware("out of sight", new Vector3(20, 0, 0));
         if (alert == "shot") {
             vp_FPWeaponHandler.isFiring = true;
         } else {
-            foreach (ZombieLean zombie in zombies) zombie.SendMessage(alert);
+            foreach (ZombieLean zombie in new[] { zombies[0], zombies[1], outOfSight }) zombie.SendMessage(alert);
         }
         Stage.frames(300);
         Assert.False(vp_FPWeaponHandler.isFiring);
         Assert.All(zombies, zombie => Assert.True(fromPlayer(zombie) < 1, zombie.gameObject.name));
+        Assert.True(fromPlayer(outOfSight) > 30);
     }
 
     [Fact]

@@ -153,7 +153,11 @@ public class ZombieLean : MonoBehaviour
             if (nearByBulletHit)
             {
                 lookTowardsPlayer();
-                isPlayerCloseEnough();
+                // With the player beyond sight, the alert ends and the zombie wanders again.
+                if (!isPlayerCloseEnough())
+                {
+                    nearByBulletHit = false;
+                }
             }
 
             if(isPlayerDetected())
@@ -281,24 +285,24 @@ public class ZombieLean : MonoBehaviour
 
 		GameObject clone;
 		clone = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
 		GameObject clone2;
 		clone2 = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone2.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone2.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
 
 		GameObject clone3;
 		clone3 = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone3.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone3.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
 		GameObject clone4;
 		clone4 = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone4.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone4.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
 
 		GameObject clone5;
 		clone5 = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone5.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone5.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
 		GameObject clone6;
 		clone6 = Instantiate(Resources.Load("Blood_Explosion")) as GameObject;
-		clone6.transform.position = new Vector3 (transform.position.x, characterController.height / 2, transform.position.z); 
+		clone6.transform.position = new Vector3 (transform.position.x, transform.position.y + characterController.height / 2, transform.position.z); 
     }
 
     private void updateAnimationsSounds()
