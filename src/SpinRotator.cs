@@ -10,7 +10,7 @@ public class SpinRotator : MonoBehaviour {
     public Vector3 mySpeed;
 
     public SpinRotator() {
-        mySpeed = new Vector3(0, 0, 0);
+        mySpeed = Vector3.zero;
     }
 
     public virtual void Update() {

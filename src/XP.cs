@@ -133,7 +133,7 @@ public class XP : MonoBehaviour {
 
             print("player cash: " + playerCash + " : " + cashEarned);
 
-            PlayerPrefs.SetInt("cash", playerCash);
+            PlayerPrefs.SetInt(WeaponSelectionController.PLAYER_CASH, playerCash);
         }
     }
 

@@ -413,23 +413,23 @@ public class ZombieLean : MonoBehaviour
             {
                 case 1:
                 case 8:
-                    GameObject ammoInstance = (GameObject)Instantiate(ammoPref,
+                    Instantiate(ammoPref,
                     new Vector3(transform.position.x, transform.position.y + 1,
                     transform.position.z), Quaternion.identity);
                     break;
                 
                 case 2:
-                    GameObject hpInstance = (GameObject)Instantiate(healthPref,
+                    Instantiate(healthPref,
                     new Vector3(transform.position.x, transform.position.y + 1,
                     transform.position.z), Quaternion.identity);
                     break;
                 case 4:
-				    GameObject grenadeInstance = (GameObject)Instantiate(grenadePref,
+				    Instantiate(grenadePref,
                     new Vector3(transform.position.x, transform.position.y + 1,
                     transform.position.z), Quaternion.identity);
                     break;
                 case 6:
-                    GameObject cashInstance = (GameObject)Instantiate(cashPref,
+                    Instantiate(cashPref,
                     new Vector3(transform.position.x, transform.position.y + 1,
                     transform.position.z), Quaternion.identity);
                     break;
